@@ -606,6 +606,7 @@ namespace BridaTor
             strBinaryCompare = GetStr(inds[0], bxor, System.Text.Encoding.Unicode);
 
             numberOfIndFile = GetNumberOfInd(indBeginFile, indIndFileStop, stepOfIndFile);
+            isFoundInsert = false;
 
             if (numberOfIndFile > 0)
             {
