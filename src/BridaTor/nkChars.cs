@@ -408,7 +408,7 @@ namespace BridaTor
             str_one = strEN.Substring(tmp, 1);
 
             // Uppercase ASCII letters map into 1040 to 1064, and @ ^ [ give 1046, 1063 and 1064.
-            // Lowercase letters and ` ~ { give the values 32 higher. \ J W Q ] X give 1026, 1032
+            // Lowercase letters and ` ~ { give the values 32 higher. \ J Q W ] X give 1026, 1032
             // to 1035 and 1039, while | j q w } x give 1106, 1112 to 1115 and 1119. Example:
             // "Spreman" gives 1057, 1087, 1088, 1077, 1084, 1072, 1085.
             if (str_one == "A")
@@ -463,9 +463,9 @@ namespace BridaTor
                str_tmp += (ChrW(1026));
             else if (str_one == "J")
                str_tmp += (ChrW(1032));
-            else if (str_one == "W")
-               str_tmp += (ChrW(1033));
             else if (str_one == "Q")
+               str_tmp += (ChrW(1033));
+            else if (str_one == "W")
                str_tmp += (ChrW(1034));
             else if (str_one == "]")
                str_tmp += (ChrW(1035));

@@ -495,7 +495,7 @@ namespace BridaTor
                 {
                     nf = new nkFile(PATHNAME_FILE3, FileMode.OpenOrCreate, FileAccess.Read, FileShare.Read);
 
-                    if (nf.Length != 89327L)
+                    if (nf.Length != 89328L)
                     {
                         counter = MIN_counter;
                     }
@@ -527,7 +527,7 @@ namespace BridaTor
 
                     nf = new nkFile(PATHNAME_FILE4, FileMode.OpenOrCreate, FileAccess.Read, FileShare.Read);
 
-                    if (nf.Length != 101317L)
+                    if (nf.Length != 101318L)
                     {
                         counter = MIN_counter;
                     }
@@ -584,7 +584,7 @@ namespace BridaTor
             // LoadCounterFromFile3 uses to read it.
             nf = new nkFile(PATHNAME_FILE3, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Read);
 
-            if (nf.Length != 89327L)
+            if (nf.Length != 89328L)
             {
                 nf.PutPrefix(FILESIZE3);
             }

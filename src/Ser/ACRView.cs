@@ -111,10 +111,10 @@ namespace Ser
 		{
 			string tmpAcr = acr;
 			int i;
-			// Cuts at the last comma and trims, so "a, b, c" becomes "a, b"; input without a comma
+			// Cuts at the first comma and trims, so "a, b, c" becomes "a"; input without a comma
 			// passes unchanged.
 			if((i=tmpAcr.IndexOf(","))>-1)//skracenice su odvojene zarezom
-				tmpAcr = tmpAcr.Substring(0,tmpAcr.LastIndexOf(",")).Trim();
+				tmpAcr = tmpAcr.Substring(0,i).Trim();
 
 			strHtml = nksSkr.ExecuteSequenceViaHTML(tmpAcr,1,true,out isFirstAcr,1);
 			// An empty search result is replaced by a converted fixed message, so the page never
@@ -490,14 +490,17 @@ namespace Ser
 
 		/// <summary>
 		/// Registers with the string sent by the page, then closes the owner, which ACRView_Closing
-		/// turns into a hide, and shows the thank-you message without checking the outcome.
+		/// turns into a hide, then checks IsNKReg to choose between the thank-you and the failure message.
 		/// </summary>
 		public void Registracija(string strOdziv)
 		{
 			nkReg nkr = new nkReg();
 			nkr.DoNKReg(strOdziv);
 			myOwner.Close();
-			MessageBox.Show(nkAppSer.MbRegistracijaHvala,nkAppSer.MbNaslov);
+			if(nkr.IsNKReg()==true)
+				MessageBox.Show(nkAppSer.MbRegistracijaHvala,nkAppSer.MbNaslov);
+			else
+				MessageBox.Show(nkAppSer.MbRegistracijaNista,nkAppSer.MbNaslov);
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace Ser
 
 	public class CSer : System.Windows.Forms.Form, IDocHostUIHandler
 	{
-		private const int FLOW = 50;
+		private const int FLOW = 25;
 
 		private static readonly string[] STRANE = {
 			"Autor", "Informacije", "Naslovna strana", "Razvoj", "Apel", "Autor RMS", "Autori SANU",
