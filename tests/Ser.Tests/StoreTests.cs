@@ -28,14 +28,14 @@ namespace Ser.Tests
 		{
 			using(nkSearchInd nks = Store(nkAppSer.IND_FILE_IND_N))
 			{
-			ListBox lsb = new ListBox();
-			Assert.True(nks.Execute("ко", 1, true, 1, lsb, 50));
-			Assert.Equal("кола/0/1/12 коњ/0/1/11", Hits(lsb));
+				ListBox lsb = new ListBox();
+				Assert.True(nks.Execute("ко", 1, true, 1, lsb, 50));
+				Assert.Equal("кола/0/1/12 коњ/0/1/11", Hits(lsb));
 
-			nks.Prepare(nkAppSer.IND_FILE_IND_R, nkAppSer.STEP_OF_IND);
-			nks.Execute("КА", 3, true, 1, lsb, 50);
-			Assert.Equal("мачка/1/2/21 рука/0/2/22", Hits(lsb));
-			Assert.Equal("мачка ~1", lsb.Items.Cast<nkSearchResult>().First(r => r.ToSig() == 1).ToString());
+				nks.Prepare(nkAppSer.IND_FILE_IND_R, nkAppSer.STEP_OF_IND);
+				nks.Execute("КА", 3, true, 1, lsb, 50);
+				Assert.Equal("мачка/1/2/21 рука/0/2/22", Hits(lsb));
+				Assert.Equal("мачка ~1", lsb.Items.Cast<nkSearchResult>().First(r => r.ToSig() == 1).ToString());
 			}
 		}
 
@@ -44,9 +44,9 @@ namespace Ser.Tests
 		{
 			using(nkSearchInd nks = Store(nkAppSer.IND_FILE_IND_N))
 			{
-			nkAppSer nka = new nkAppSer(nks, new nkReg());
-			Assert.Equal("<head><title>Проба</title></head>", nka.StrHtmlHead);
-			Assert.Contains("href=\"" + Application.StartupPath.Replace("\\", "/") + "/Podaci.nks/a.htm\"", nka.Author);
+				nkAppSer nka = new nkAppSer(nks, new nkReg());
+				Assert.Equal("<head><title>Проба</title></head>", nka.StrHtmlHead);
+				Assert.Contains("href=\"" + Application.StartupPath.Replace("\\", "/") + "/Podaci.nks/a.htm\"", nka.Author);
 			}
 		}
 
@@ -55,12 +55,12 @@ namespace Ser.Tests
 		{
 			using(nkSearchInd nks = Store(nkAppSer.IND_FILE_SKR_I))
 			{
-			bool first;
-			Assert.Equal("<p>година</p><p>господин</p>", nks.ExecuteSequenceViaHTML("г.", 1, true, out first, 1));
-			Assert.False(first);
-			Assert.Equal("<p>женски род</p>", nks.ExecuteSequenceViaHTML("ж.", 1, true, out first, 1));
-			Assert.True(first);
-			Assert.Equal("", nks.ExecuteSequenceViaHTML("х.", 1, true, out first, 1));
+				bool first;
+				Assert.Equal("<p>година</p><p>господин</p>", nks.ExecuteSequenceViaHTML("г.", 1, true, out first, 1));
+				Assert.False(first);
+				Assert.Equal("<p>женски род</p>", nks.ExecuteSequenceViaHTML("ж.", 1, true, out first, 1));
+				Assert.True(first);
+				Assert.Equal("", nks.ExecuteSequenceViaHTML("х.", 1, true, out first, 1));
 			}
 		}
 
