@@ -47,7 +47,7 @@ namespace mshtml
 				if(m.Success)
 					s = m.Groups[1].Value;
 				s = Regex.Replace(s, @"<(br|/p|/div|/h\d|/li|/tr)\b[^>]*>", "\n", RegexOptions.IgnoreCase);
-				return WebUtility.HtmlDecode(Regex.Replace(s, "<[^>]*>", ""));
+				return WebUtility.HtmlDecode(Regex.Replace(s, "<[a-zA-Z/!?][^>]*>", ""));
 			}
 		}
 

@@ -103,6 +103,7 @@ namespace Ser.Tests
 				Assert.Equal("женски род", ((IHTMLDocument2)wbAcr.Document).body.innerText.Trim());
 
 				Assert.Equal("мушки род", acr.GetAcrText("м."));
+				Assert.Equal(nkChars.GetCirFromYUSCII("<Nema zna~ewa>"), acr.GetAcrText("xyz"));
 				Assert.Equal(nkChars.GetCirFromYUSCII("<Vi{e zna~ewa>"), acr.GetAcrText("г."));
 				Assert.Equal("година\nгосподин", ((IHTMLDocument2)wbAcr.Document).body.innerText.Trim());
 
