@@ -2,8 +2,8 @@
  * The program's main window and its start. Main checks the data store and the trial, then runs
  * the window. The window searches the main index by a word's beginning or the reverse index by
  * its ending into lsbRezultat, pages on through the "... VVV ..." marker, shows a chosen entry in
- * wb, opens the abbreviations, the store pages and the registration page from its menu, and keeps
- * the font size option.
+ * wb, opens the abbreviations, the store pages, the registration page and the help pages from its
+ * menu, and keeps the font size option.
  */
 namespace Ser
 {
@@ -35,6 +35,11 @@ namespace Ser
 		private System.Windows.Forms.MenuItem mnuVeciFont;
 		private System.Windows.Forms.MenuItem mnuManjiFont;
 		private System.Windows.Forms.MenuItem mnuPocetneOpcije;
+		private System.Windows.Forms.MenuItem mnuPomoc;
+		private System.Windows.Forms.MenuItem mnuHelp;
+		private System.Windows.Forms.MenuItem mnuHelpEn;
+		private System.Windows.Forms.MenuItem mnuCirstat;
+		private System.Windows.Forms.MenuItem mnuCirstatEn;
 		private System.Windows.Forms.Panel pnlUp;
 		private System.Windows.Forms.Label lblRec;
 		private System.Windows.Forms.TextBox txtRec;
@@ -279,6 +284,26 @@ namespace Ser
 			new HTMLView(nka.RegPage).Show();
 		}
 
+		private void mnuHelp_Click(object sender, System.EventArgs e)
+		{
+			new HTMLView(nka.Help).Show();
+		}
+
+		private void mnuHelpEn_Click(object sender, System.EventArgs e)
+		{
+			new HTMLView(nka.HelpEn).Show();
+		}
+
+		private void mnuCirstat_Click(object sender, System.EventArgs e)
+		{
+			new HTMLView(nka.Cirstat).Show();
+		}
+
+		private void mnuCirstatEn_Click(object sender, System.EventArgs e)
+		{
+			new HTMLView(nka.CirstatEn).Show();
+		}
+
 		private void mnuVeciFont_Click(object sender, System.EventArgs e)
 		{
 			PromeniFont(nkAppSer.STEP_FONT_SIZE);
@@ -308,6 +333,11 @@ namespace Ser
 			this.mnuVeciFont = new System.Windows.Forms.MenuItem();
 			this.mnuManjiFont = new System.Windows.Forms.MenuItem();
 			this.mnuPocetneOpcije = new System.Windows.Forms.MenuItem();
+			this.mnuPomoc = new System.Windows.Forms.MenuItem();
+			this.mnuHelp = new System.Windows.Forms.MenuItem();
+			this.mnuHelpEn = new System.Windows.Forms.MenuItem();
+			this.mnuCirstat = new System.Windows.Forms.MenuItem();
+			this.mnuCirstatEn = new System.Windows.Forms.MenuItem();
 			this.pnlUp = new System.Windows.Forms.Panel();
 			this.lblRec = new System.Windows.Forms.Label();
 			this.txtRec = new System.Windows.Forms.TextBox();
@@ -327,7 +357,8 @@ namespace Ser
 				this.mnuSkracenice,
 				this.mnuStrane,
 				this.mnuRegistracija,
-				this.mnuOpcije});
+				this.mnuOpcije,
+				this.mnuPomoc});
 			// 
 			// mnuSkracenice
 			// 
@@ -379,6 +410,45 @@ namespace Ser
 			this.mnuPocetneOpcije.Name = "mnuPocetneOpcije";
 			this.mnuPocetneOpcije.Text = "Po~etne opcije";
 			this.mnuPocetneOpcije.Click += new System.EventHandler(this.mnuPocetneOpcije_Click);
+			// 
+			// mnuPomoc
+			// 
+			this.mnuPomoc.Index = 4;
+			this.mnuPomoc.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.mnuHelp,
+				this.mnuHelpEn,
+				this.mnuCirstat,
+				this.mnuCirstatEn});
+			this.mnuPomoc.Name = "mnuPomoc";
+			this.mnuPomoc.Text = "Pomo}";
+			// 
+			// mnuHelp
+			// 
+			this.mnuHelp.Index = 0;
+			this.mnuHelp.Name = "mnuHelp";
+			this.mnuHelp.Text = "Pomo}";
+			this.mnuHelp.Click += new System.EventHandler(this.mnuHelp_Click);
+			// 
+			// mnuHelpEn
+			// 
+			this.mnuHelpEn.Index = 1;
+			this.mnuHelpEn.Name = "mnuHelpEn";
+			this.mnuHelpEn.Text = "Pomo} (engleski)";
+			this.mnuHelpEn.Click += new System.EventHandler(this.mnuHelpEn_Click);
+			// 
+			// mnuCirstat
+			// 
+			this.mnuCirstat.Index = 2;
+			this.mnuCirstat.Name = "mnuCirstat";
+			this.mnuCirstat.Text = "]irilica";
+			this.mnuCirstat.Click += new System.EventHandler(this.mnuCirstat_Click);
+			// 
+			// mnuCirstatEn
+			// 
+			this.mnuCirstatEn.Index = 3;
+			this.mnuCirstatEn.Name = "mnuCirstatEn";
+			this.mnuCirstatEn.Text = "]irilica (engleski)";
+			this.mnuCirstatEn.Click += new System.EventHandler(this.mnuCirstatEn_Click);
 			// 
 			// pnlUp
 			// 

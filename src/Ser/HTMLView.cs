@@ -1,7 +1,7 @@
 /*
  * Shows either an HTML file or a literal HTML string in a browser window and lets the page call
  * back into the application for registration. The constructor decides which: a location shaped
- * like a drive path is navigated to directly, anything else is kept in strHtml and written into an
+ * like a drive path or "/..." is navigated to, anything else is kept in strHtml and written into an
  * about:blank page. wb_DocumentComplete stores the loaded document in doc, writes strHtml when no
  * path was given and copies the page title into the window caption. The form implements
  * IDocHostUIHandler, so the browser asks it for window.external, a PopulateClass2 bound to this
@@ -60,9 +60,9 @@ namespace Ser
 
 			strHtml = "";
 			pathHtml = "";
-			// The second and third characters equal to ":\" mark a drive path, so "C:\help.html"
-			// is navigated to while "<b>x</b>" is written as content.
-			if(strHtmlLocation.Trim().Substring(1, 2) == ":\\")
+			// The second and third characters equal to ":\" mark a drive path, and a leading "/" a
+			// path under Mono, so "C:\help.html" is navigated to while "<b>x</b>" is written as content.
+			if(strHtmlLocation.Trim().Substring(1, 2) == ":\\" || strHtmlLocation[0] == '/')
 			{
 				pathHtml = strHtmlLocation;
 				this.Navigate(pathHtml);//u fajlu se moze podesiti i standardni css

@@ -109,6 +109,22 @@ namespace Ser.Tests
 		}
 
 		[Fact]
+		public void HelpPagesOpenFromTheirFilesWithTheirTitles()
+		{
+			CSer frm = new CSer();
+			string[] titles = new string[4];
+			string[] mnu = { "mnuHelp", "mnuHelpEn", "mnuCirstat", "mnuCirstatEn" };
+			for(int i = 0; i < 4; i++)
+			{
+				frm.Menu.MenuItems.Find(mnu[i], true)[0].PerformClick();
+				HTMLView view = Application.OpenForms.OfType<HTMLView>().Last();
+				titles[i] = view.Text;
+				view.Close();
+			}
+			Assert.Equal(new string[] { "Помоћ", "Help", "Ћирилица", "Cyrillic" }, titles);
+		}
+
+		[Fact]
 		public void StorePagesOpenWithTheirTitles()
 		{
 			CSer frm = new CSer();
