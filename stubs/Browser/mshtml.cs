@@ -1,7 +1,7 @@
 /*
  * Stand-in for mshtml, Internet Explorer's HTML document interop, which no package serves and no
- * COM runs here. No script engine: the document keeps the HTML written to it, open clears it,
- * title is the text of its <title> and the body's innerText is the body's text without markup.
+ * COM runs here. The document keeps the HTML written to it, open clears it, title is the text of
+ * its <title> and the body's innerText is the body's text without markup.
  */
 namespace mshtml
 {
@@ -60,11 +60,11 @@ namespace mshtml
 	public class HTMLDocumentClass : IHTMLDocument2, MsHtmHstInterop.ICustomDoc
 	{
 		private StringBuilder html = new StringBuilder();
-		private MsHtmHstInterop.IDocHostUIHandler uiHandler;
+		internal MsHtmHstInterop.IDocHostUIHandler uiHandler;
 		/// <summary>
-		/// The control showing this document, repainted on every change.
+		/// The control showing this document, told of every change.
 		/// </summary>
-		internal System.Windows.Forms.Control owner;
+		internal AxSHDocVw.AxWebBrowser owner;
 
 		internal string Html
 		{
@@ -76,7 +76,7 @@ namespace mshtml
 			foreach(object o in psarray)
 				html.Append(o);
 			if(owner != null)
-				owner.Invalidate();
+				owner.DocumentChanged();
 		}
 
 		public void writeln(params object[] psarray)
