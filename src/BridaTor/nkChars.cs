@@ -162,12 +162,12 @@ namespace BridaTor
          CR[19] = R__;
          CR[20] = S__;
          CR[21] = T__;
-         CR[22] = CC__;
+         CR[22] = CH__;
          CR[23] = U__;
          CR[24] = F__;
          CR[25] = H__;
          CR[26] = C__;
-         CR[27] = CH__;
+         CR[27] = CC__;
          CR[28] = DZZ__;
          CR[29] = SS__;
 
@@ -193,12 +193,12 @@ namespace BridaTor
          cir[19] = r_;
          cir[20] = s_;
          cir[21] = t_;
-         cir[22] = cc_;
+         cir[22] = ch_;
          cir[23] = u_;
          cir[24] = f_;
          cir[25] = h_;
          cir[26] = c_;
-         cir[27] = ch_;
+         cir[27] = cc_;
          cir[28] = dzz_;
          cir[29] = ss_;
 

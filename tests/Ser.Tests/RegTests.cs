@@ -123,7 +123,7 @@ namespace Ser.Tests
 			Assert.Equal("", nkChars.GetCorrectStr("123"));
 			Assert.Equal("xАе", nkChars.GetLettersFromAccents("x" + nkChars.ChrW(276) + nkChars.ChrW(285)));
 			nkChars chars = new nkChars();
-			Assert.Equal(30, chars.azbuka_.Length);
+			Assert.Equal("абвгдђежзијклљмнњопрстћуфхцчџш", chars.azbuka_);
 			Assert.Equal("АаБб", chars.AzBuKa.Substring(0, 4));
 			Assert.Equal(16, nkChars.AscW(nkChars.A__));
 			Assert.Equal('Z', nkChars.Chr(nkChars.Asc("Z")));
