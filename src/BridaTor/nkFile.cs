@@ -295,7 +295,12 @@ namespace BridaTor
 		/// <param name="PathNameFile">Put do fajla</param>
 		/// <returns></returns>
 		public static string GetExt(string PathNameFile)
-		{ return PathNameFile.Substring(PathNameFile.LastIndexOf(".")+1); }
+		{
+			int dot = PathNameFile.LastIndexOf(".");
+			if(dot < PathNameFile.LastIndexOf("\\")+1)
+			{ return ""; }
+			return PathNameFile.Substring(dot+1);
+		}
 
 		/// <summary>
 		/// Ekstrakcija imena fajla sa ekstenzijom iz punog patha
@@ -311,7 +316,7 @@ namespace BridaTor
 		/// <param name="PathNameFile">Put do fajla</param>
 		/// <returns></returns>
 		public static string GetPath(string PathNameFile)
-		{ return PathNameFile.Substring(0,PathNameFile.LastIndexOf("\\")); }
+		{ return PathNameFile.Substring(0,Math.Max(0,PathNameFile.LastIndexOf("\\"))); }
 
 		/// <summary>
 		/// Ekstrakcija diska cim fajla iz punog patha fajla

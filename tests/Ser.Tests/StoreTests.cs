@@ -87,6 +87,7 @@ namespace Ser.Tests
 			Assert.Equal("nks", nkFile.GetExt("C:\\Prog\\Docum.nks"));
 			Assert.Equal("Docum.nks", nkFile.GetNameExt("C:\\Prog\\Docum.nks"));
 			Assert.Equal("C:\\Prog", nkFile.GetPath("C:\\Prog\\Docum.nks"));
+			Assert.Equal("", nkFile.GetPath("Docum.nks"));
 			Assert.Equal("C:", nkFile.GetDisk("C:\\Prog\\Docum.nks"));
 		}
 	}
