@@ -462,7 +462,7 @@ namespace BridaTor
             }
             else
             {
-                numberOfInd = GetNumberOfInd(indBeginFile, indExec, stepOfIndFile);
+                numberOfInd = GetNumberOfInd(indBeginFile, indExec, stepOfIndFile) + 1;
                 k1 = -1;
             }
 
@@ -568,7 +568,7 @@ namespace BridaTor
                         }
                     }
 
-                    strNext = GetStr(par, 1, System.Text.Encoding.GetEncoding(1251));
+                    strNext = GetStr(par + OFFSET, 1, System.Text.Encoding.GetEncoding(1251));
 
                     strVal = strVal + "<p>"+strNext + "</p>";
                 }
@@ -603,7 +603,7 @@ namespace BridaTor
             }
 
             // the word is in alphabetical order is the first token
-            strBinaryCompare = GetStr(inds[0], bxor, System.Text.Encoding.Unicode);
+            strBinaryCompare = GetStr(inds[0] + OFFSET, bxor, System.Text.Encoding.Unicode);
 
             numberOfIndFile = GetNumberOfInd(indBeginFile, indIndFileStop, stepOfIndFile);
             isFoundInsert = false;
@@ -618,10 +618,11 @@ namespace BridaTor
             {
                 for (i = 0; i < inds.Length; i++)
                 {
-                    PutInd(inds[i], indIndFileStop + i * LEN_INT_BXOR, bxor);
+                    PutInd(inds[i], indIndFileStop + i * LEN_INT_BXOR + OFFSET, bxor);
                 }
 
-                PutInd(indIndFileStop + stepOfIndFile, indFile + LEN_INT, 0);
+                PutInd(indIndFileStop + stepOfIndFile, indFile + LEN_INT + OFFSET, 0);
+                numberOfIndFile++;
 
                 return;
             }
@@ -636,7 +637,7 @@ namespace BridaTor
             {
                 for (i = 0; i < inds.Length; i++)
                 {
-                    PutInd(GetInd(indSet - stepOfIndFile + i * LEN_INT_BXOR, bxor), indSet + i * LEN_INT_BXOR, bxor);
+                    PutInd(GetInd(indSet - stepOfIndFile + i * LEN_INT_BXOR + OFFSET, bxor), indSet + i * LEN_INT_BXOR + OFFSET, bxor);
                 }
                 indSet = indSet - stepOfIndFile;
             }
@@ -644,10 +645,11 @@ namespace BridaTor
 
             for (i = 0; i < inds.Length; i++)
             {
-                PutInd(inds[i], indInsert + i * LEN_INT_BXOR, bxor);
+                PutInd(inds[i], indInsert + i * LEN_INT_BXOR + OFFSET, bxor);
             }
 
-            PutInd(indIndFileStop + stepOfIndFile, indFile + LEN_INT, 0);
+            PutInd(indIndFileStop + stepOfIndFile, indFile + LEN_INT + OFFSET, 0);
+            numberOfIndFile++;
         }
 
         /// <summary>
@@ -671,10 +673,11 @@ namespace BridaTor
 
             for (i = 0; i < inds.Length; i++)
             {
-                PutInd(inds[i], indIndFileStop + i * LEN_INT_BXOR, bxor);
+                PutInd(inds[i], indIndFileStop + i * LEN_INT_BXOR + OFFSET, bxor);
             }
 
-            PutInd(indIndFileStop + stepOfIndFile, indFile + LEN_INT, 0);
+            PutInd(indIndFileStop + stepOfIndFile, indFile + LEN_INT + OFFSET, 0);
+            numberOfIndFile++;
         }
     }
 

@@ -65,6 +65,52 @@ namespace Ser.Tests
 		}
 
 		[Fact]
+		public void SearcherAtAnOffsetInsertsAndFindsItsEntries()
+		{
+			const int OFFSET = 50;
+			string path = Path.Combine(Path.GetTempPath(), "ser-offset.nks");
+			nkFile nkf = new nkFile(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+			string[] words = { "коњ", "а", "кола" };
+			int[][] inds = new int[words.Length][];
+			int pos = 20;
+			for(int i = 0; i < words.Length; i++)
+			{
+				nkf.PutStr(words[i], pos + OFFSET, 1, Encoding.Unicode);
+				nkf.PutByte(0);
+				nkf.PutByte(1);
+				nkf.PutInd(i);
+				inds[i] = new int[] { pos, (int)nkf.Position - OFFSET };
+				nkf.PutStr(words[i], (int)nkf.Position, 1, Encoding.UTF8);
+				pos = (int)nkf.Position - OFFSET;
+			}
+			nkf.PutInd(pos, 8 + OFFSET);
+			nkf.PutInd(pos, 12 + OFFSET);
+			nkf.Close();
+
+			using(nkSearchInd nks = new nkSearchInd(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None, OFFSET, 8, nkAppSer.STEP_OF_IND))
+			{
+				foreach(int[] ind in inds)
+					nks.InsertBinary(ind, 1, true, 1);
+				ListBox lsb = new ListBox();
+				nks.Execute("ко", 1, true, 1, lsb, 50);
+				Assert.Equal("кола/0/1/2 коњ/0/1/0", Hits(lsb));
+				nks.Execute("а", 1, false, 1, lsb, 50);
+				Assert.Equal("а/0/1/1", Hits(lsb));
+
+				int meaning = (int)nks.Length;
+				nks.PutStr("година", meaning, 1, Encoding.GetEncoding(1251));
+				int abbreviation = (int)nks.Position;
+				nks.PutStr("г.", abbreviation, 1, Encoding.Unicode);
+				nks.PutInd((int)nks.Length - OFFSET, 16 + OFFSET);
+				nks.PutInd((int)nks.Length - OFFSET, 20 + OFFSET);
+				nks.Prepare(16, nkAppSer.STEP_OF_IND);
+				nks.InsertSequence(new int[] { meaning - OFFSET, abbreviation - OFFSET }, 1);
+				bool first;
+				Assert.Equal("<p>година</p>", nks.ExecuteSequenceViaHTML("г.", 1, true, out first, 1));
+			}
+		}
+
+		[Fact]
 		public void FileKeepsStringsIntsBytesTextAndTransfers()
 		{
 			string path = Path.Combine(Path.GetTempPath(), "ser-file.nks");
