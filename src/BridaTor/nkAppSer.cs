@@ -165,8 +165,8 @@ namespace BridaTor
             return;
          }
 
-         Application.CommonAppDataRegistry.SetValue(
-            APPPATH_KEY, Application.StartupPath);
+         using (RegistryKey key = Application.CommonAppDataRegistry)
+            key.SetValue(APPPATH_KEY, Application.StartupPath);
       }
 
       /// <summary>
@@ -177,7 +177,8 @@ namespace BridaTor
       {
          try
          {
-            return Application.CommonAppDataRegistry.GetValue(APPPATH_KEY).ToString();
+            using (RegistryKey key = Application.CommonAppDataRegistry)
+               return key.GetValue(APPPATH_KEY).ToString();
          }
          catch
          {
@@ -191,7 +192,8 @@ namespace BridaTor
          {
             // DeleteValue throws when the value does not exist. The empty catch makes deleting an
             // absent value a no-op, but it also hides every other failure.
-            Application.CommonAppDataRegistry.DeleteValue(APPPATH_KEY);
+            using (RegistryKey key = Application.CommonAppDataRegistry)
+               key.DeleteValue(APPPATH_KEY);
          }
          catch { }
       }
@@ -207,8 +209,8 @@ namespace BridaTor
             return;
          }
 
-         Application.CommonAppDataRegistry.SetValue(
-            APPFULLPATH_KEY, Application.ExecutablePath);
+         using (RegistryKey key = Application.CommonAppDataRegistry)
+            key.SetValue(APPFULLPATH_KEY, Application.ExecutablePath);
       }
 
       public string LoadAppFullPath()
@@ -216,7 +218,8 @@ namespace BridaTor
          try
          {
             // Absent value or registry failure returns "", as in LoadAppPath.
-            return Application.CommonAppDataRegistry.GetValue(APPFULLPATH_KEY).ToString();
+            using (RegistryKey key = Application.CommonAppDataRegistry)
+               return key.GetValue(APPFULLPATH_KEY).ToString();
          }
          catch
          {
@@ -228,7 +231,8 @@ namespace BridaTor
       {
          try
          {
-            Application.CommonAppDataRegistry.DeleteValue(APPFULLPATH_KEY);
+            using (RegistryKey key = Application.CommonAppDataRegistry)
+               key.DeleteValue(APPFULLPATH_KEY);
          }
          catch { }
       }

@@ -85,20 +85,24 @@ namespace BridaTor
 			CultureInfo ci = new CultureInfo("en-us");
 
 			XmlTextWriter writer = new XmlTextWriter(m_SavePath,enc);
-			writer.Formatting = System.Xml.Formatting.Indented;
-			writer.WriteStartDocument();
-				writer.WriteStartElement("a", "app", "urn:app");
-					foreach(string key in this.Keys)
-					{
-						writer.WriteStartElement("opcija");//<opcija
-							writer.WriteStartAttribute("name","");//name=""
-							writer.WriteString(key.ToString());
-							writer.WriteStartAttribute("value","");
-							writer.WriteString(Convert.ToString(this.BaseGet(key.ToString()),ci));
-						writer.WriteEndElement();
-					}
-			writer.WriteEndDocument();
-			writer.Close();
+			try
+			{
+				writer.Formatting = System.Xml.Formatting.Indented;
+				writer.WriteStartDocument();
+					writer.WriteStartElement("a", "app", "urn:app");
+						foreach(string key in this.Keys)
+						{
+							writer.WriteStartElement("opcija");//<opcija
+								writer.WriteStartAttribute("name","");//name=""
+								writer.WriteString(key.ToString());
+								writer.WriteStartAttribute("value","");
+								writer.WriteString(Convert.ToString(this.BaseGet(key.ToString()),ci));
+							writer.WriteEndElement();
+						}
+				writer.WriteEndDocument();
+			}
+			finally
+			{ writer.Close(); }
 		}// XmlSave		  
 
       /// <summary>
@@ -112,13 +116,17 @@ namespace BridaTor
 			BaseClear();
 
 			XmlTextReader reader = new XmlTextReader (m_SavePath);
-			reader.XmlResolver = null;
-			while (reader.Read()) 
+			try
 			{
-				if (reader.Name == "opcija") 
-				{ BaseAdd(reader.GetAttribute(0), reader.GetAttribute(1)); }
+				reader.XmlResolver = null;
+				while (reader.Read()) 
+				{
+					if (reader.Name == "opcija") 
+					{ BaseAdd(reader.GetAttribute(0), reader.GetAttribute(1)); }
+				}
 			}
-			reader.Close();
+			finally
+			{ reader.Close(); }
 		} //XmlLoad
 		#endregion Metode
 
