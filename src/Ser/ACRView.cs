@@ -134,13 +134,15 @@ namespace Ser
 		public string GetAcrText(string tmpAcr)
 		{
 			IHTMLDocument2 localDoc = new mshtml.HTMLDocumentClass();
-			// A repeated or empty abbreviation reuses the previous strHtml instead of searching
-			// again.
+			// A repeated or empty abbreviation reuses the previous, already wrapped strHtml instead
+			// of searching again.
 			if(tmpAcr != Acr && tmpAcr != "")
+			{
 				strHtml = nksSkr.ExecuteSequenceViaHTML(tmpAcr,1,true,out isFirstAcr,1);
-			if(strHtml=="")
-				strHtml = nkChars.GetCirFromYUSCII("<Nema zna~ewa>");
-			strHtml = "<body bgcolor=silver>"+strHtml+" </body>";
+				if(strHtml=="")
+					strHtml = nkChars.GetCirFromYUSCII("<Nema zna~ewa>");
+				strHtml = "<body bgcolor=silver>"+strHtml+" </body>";
+			}
 
 			// localDoc is a detached document used only to turn the HTML into plain text through
 			// body.innerText, so the markup is dropped, the trimmed words are returned and the

@@ -598,7 +598,7 @@ namespace Ser
 		void IDocHostUIHandler.ShowContextMenu(uint dwID, ref MsHtmHstInterop.tagPOINT ppt, object pcmdtReserved, object pdispReserved)
 		{
 			//zabraniti desni klik
-			COMException COMEnhanceExpt = new COMException("", (int)1);
+			COMException COMEnhanceExpt = new COMException("", (int)0);
 			throw (COMEnhanceExpt);
 		}
 

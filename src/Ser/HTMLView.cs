@@ -224,13 +224,13 @@ namespace Ser
 		}
 
 		/// <summary>
-		/// The thrown COMException passes its HRESULT, here 1, back to the browser as this method's
-		/// result.
+		/// The thrown COMException passes its HRESULT, here 0 (S_OK, the menu is handled), back to
+		/// the browser as this method's result, so no context menu appears.
 		/// </summary>
 		void IDocHostUIHandler.ShowContextMenu(uint dwID, ref MsHtmHstInterop.tagPOINT ppt, object pcmdtReserved, object pdispReserved)
 		{
 			//zabraniti desni klik
-			COMException COMEnhanceExpt = new COMException("", (int)1);
+			COMException COMEnhanceExpt = new COMException("", (int)0);
 			throw (COMEnhanceExpt);
 		}
 
