@@ -95,7 +95,7 @@ namespace BridaTor
       private const int INDEX_MISLJENJA = 324;
       private const int INDEX_PRODAJAFINALREC = 332;
       private const int INDEX_PLAKETA = 348;
-      private const int INDEX_RREAR = 356;
+      private const int INDEX_REAR = 356;
 
       private nkSearchInd nks;
       private nkReg nk;
@@ -159,7 +159,7 @@ namespace BridaTor
          // Writes only when the stored value differs, so repeated starts from the same folder
          // leave the key alone. A missing value loads as "" and never matches, so the first run
          // always writes.
-         if (LoadAppPath().ToString() ==
+         if (LoadAppPath() ==
             Application.StartupPath)
          {
             return;
@@ -203,7 +203,7 @@ namespace BridaTor
       {
          // Same pattern as SaveAppPath, comparing against and storing Application.ExecutablePath
          // under APPFULLPATH_KEY.
-         if (LoadAppFullPath().ToString() ==
+         if (LoadAppFullPath() ==
             Application.ExecutablePath)
          {
             return;
@@ -627,10 +627,10 @@ namespace BridaTor
       {
          get
          {
-            // Last store read; it uses INDEX_RREAR, the highest index in the class, and the same
+            // Last store read; it uses INDEX_REAR, the highest index in the class, and the same
             // UTF-8 decoding and link rewrite as Author.
             return nks.GetStr(
-               nks.GetInd(INDEX_RREAR),
+               nks.GetInd(INDEX_REAR),
                SERIALIZEDSTRING_CIR,
                System.Text.Encoding.UTF8).Replace(
                "Podaci.nks/", Application.StartupPath.Replace("\\", "/") + "/Podaci.nks/");

@@ -70,7 +70,7 @@ namespace BridaTor
 				if (reader.Name == "opcija") 
 				{
 					BaseAdd(reader.GetAttribute(0), reader.GetAttribute(1));
-					Console.WriteLine(reader.GetAttribute(0).ToString() + reader.GetAttribute(1).ToString());
+					Console.WriteLine(reader.GetAttribute(0) + reader.GetAttribute(1));
 				}
 			}
 			reader.Close();			
@@ -94,9 +94,9 @@ namespace BridaTor
 						{
 							writer.WriteStartElement("opcija");//<opcija
 								writer.WriteStartAttribute("name","");//name=""
-								writer.WriteString(key.ToString());
+								writer.WriteString(key);
 								writer.WriteStartAttribute("value","");
-								writer.WriteString(Convert.ToString(this.BaseGet(key.ToString()),ci));
+								writer.WriteString(Convert.ToString(this.BaseGet(key),ci));
 							writer.WriteEndElement();
 						}
 				writer.WriteEndDocument();

@@ -167,7 +167,7 @@ namespace BridaTor
                     strCriteriaReverse = StringReverse(crit.ToString());
                     strFoundReverse = StringReverse(found.ToString());
 
-                    return strCriteriaReverse.ToString().CompareTo(strFoundReverse.ToString());
+                    return strCriteriaReverse.CompareTo(strFoundReverse);
 
                 case 3:
                     strCriteriaCaseReverse = StringReverse(crit.ToString()).ToUpper();

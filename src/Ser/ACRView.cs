@@ -65,8 +65,8 @@ namespace Ser
 				System.IO.FileAccess.Read,
 				System.IO.FileShare.Read,
 				0,
-				132,
-				10);
+				nkAppSer.IND_FILE_SKR_I,
+				nkAppSer.STEP_OF_IND);
 
 			nka = tmpNka;
 			// The navigation is started here so the browser has a Document to cast to ICustomDoc
@@ -152,8 +152,7 @@ namespace Ser
 				this.Hide();
 				Acr = tmpAcr;
 				localDoc.write(strHtml);
-				string ret = localDoc.body.innerText.Trim();
-				return ret;
+				return localDoc.body.innerText.Trim();
 			}
 			// Otherwise the window is shown with all meanings and the caller receives only a
 			// converted fixed marker string instead of the text.
@@ -437,8 +436,7 @@ namespace Ser
 		void IDocHostUIHandler.ShowContextMenu(uint dwID, ref MsHtmHstInterop.tagPOINT ppt, object pcmdtReserved, object pdispReserved)
 		{
 			//zabraniti desni klik
-			COMException COMEnhanceExpt = new COMException("", (int)0);
-			throw (COMEnhanceExpt);
+			throw new COMException("", 0);
 		}
 
 		void IDocHostUIHandler.ShowUI(uint dwID, MsHtmHstInterop.IOleInPlaceActiveObject pActiveObject, MsHtmHstInterop.IOleCommandTarget pCommandTarget, MsHtmHstInterop.IOleInPlaceFrame pFrame, MsHtmHstInterop.IOleInPlaceUIWindow pDoc)
@@ -452,8 +450,7 @@ namespace Ser
 		void IDocHostUIHandler.TranslateAccelerator(ref MsHtmHstInterop.tagMSG lpmsg, ref System.Guid pguidCmdGroup, uint nCmdID)
 		{
 			//zabraniti standardne popup ispise
-			COMException COMEnhanceExpt = new COMException("", (int)1);
-			throw (COMEnhanceExpt);
+			throw new COMException("", 1);
 		}
 
 		void IDocHostUIHandler.TranslateUrl(uint dwTranslate, ref ushort pchURLIn, System.IntPtr ppchURLOut)

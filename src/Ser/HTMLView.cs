@@ -230,8 +230,7 @@ namespace Ser
 		void IDocHostUIHandler.ShowContextMenu(uint dwID, ref MsHtmHstInterop.tagPOINT ppt, object pcmdtReserved, object pdispReserved)
 		{
 			//zabraniti desni klik
-			COMException COMEnhanceExpt = new COMException("", (int)0);
-			throw (COMEnhanceExpt);
+			throw new COMException("", 0);
 		}
 
 		void IDocHostUIHandler.ShowUI(uint dwID, MsHtmHstInterop.IOleInPlaceActiveObject pActiveObject, MsHtmHstInterop.IOleCommandTarget pCommandTarget, MsHtmHstInterop.IOleInPlaceFrame pFrame, MsHtmHstInterop.IOleInPlaceUIWindow pDoc)
@@ -245,8 +244,7 @@ namespace Ser
 		void IDocHostUIHandler.TranslateAccelerator(ref MsHtmHstInterop.tagMSG lpmsg, ref System.Guid pguidCmdGroup, uint nCmdID)
 		{
 			//zabraniti standardne popup ispise
-			COMException COMEnhanceExpt = new COMException("", (int)1);
-			throw (COMEnhanceExpt);
+			throw new COMException("", 1);
 		}
 
 		void IDocHostUIHandler.TranslateUrl(uint dwTranslate, ref ushort pchURLIn, System.IntPtr ppchURLOut)
